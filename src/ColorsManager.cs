@@ -31,6 +31,9 @@ public static class ColorsManager
 
             values.inkByBallID.Add(ItemsManager.allItems[i].index, c);
         }
+
+        Telretor.Application.EventsManager.PlayerStartedPerfectMode += OnPlayerStartedPerfectMode;
+        Telretor.Application.EventsManager.PlayerBrokePerfectMode += OnPlayerBrokePerfectMode;
     }
 
     #region FromDropsCollision
@@ -89,7 +92,7 @@ public static class ColorsManager
 
         // The timer is killed first so no pending callback picks a new colour after the reset.
         DOTween.Kill("timer");
-        currentColor = GetInkColor(MarkerManager.Instance.randomMarker);
+        currentColor = GetInkColor(ItemsManager.RandomMarker);
 
         Telretor.Node fill = MarkerManager.Instance.marker.fillRenderer;
         Telretor.Node cap = MarkerManager.Instance.marker.capRenderer;
@@ -100,7 +103,7 @@ public static class ColorsManager
         fill.StopTween("drawElement");
 
         TrailRenderer trail = MarkerManager.Instance.trail;
-        Color currentMarkerColor = GetInkColor(MarkerManager.Instance.randomMarker);
+        Color currentMarkerColor = GetInkColor(ItemsManager.RandomMarker);
 
         MarkerManager.Instance.trail.endColor = currentMarkerColor;
         trail.startColor = currentMarkerColor;

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Telretor.Application.Entities;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Telretor
 {
@@ -40,6 +39,7 @@ namespace Telretor
                     ElementsManager.Initialize();
                     TelretorAppsManager.Initialize();
                     AdManager.Initialize();
+                    LoadingManager.Initialize();
                     ServicesManager.Initialize();
                     StatesManager.Initialize();
                     SoundManager.Initialize(soundSettings);

@@ -10,10 +10,11 @@ namespace Telretor.Application.Managers
         }
 
         /// <summary>
-        /// Hooks pause, resume and update; OnReset is not subscribed here.
+        /// Hooks reset, pause, resume and update.
         /// </summary>
         static void Subscribe()
         {
+            EventsManager.Reset += OnReset;
             EventsManager.Pause += OnPause;
             EventsManager.Resume += OnResume;
             EventsManager.Update += OnUpdate;

@@ -2,7 +2,6 @@ using Telretor.Application;
 using Telretor.Application.Managers;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Telretor.Application.Managers
 {

@@ -179,7 +179,7 @@ namespace Telretor.Application.Managers
         /// Buttons with static handlers disabled make no sound here; others use their own sound or
         /// the default click.
         /// </summary>
-        private static void OnButtonClicked(Entities.Button button)
+        private static void OnButtonClicked(Telretor.Entities.Button button)
         {
             if (button.disableStaticHandlers)
             {

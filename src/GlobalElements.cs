@@ -1,0 +1,7 @@
+public static class GlobalElements
+{
+    /// <summary>
+    /// Runs lost since start.
+    /// </summary>
+    public static int gamesCount;
+}
