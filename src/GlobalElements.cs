@@ -1,7 +1,7 @@
 public static class GlobalElements
 {
     /// <summary>
-    /// Runs lost since start.
+    /// Games played since start, counted at each loss.
     /// </summary>
     public static int gamesCount;
 }
