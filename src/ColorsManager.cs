@@ -99,8 +99,8 @@ public static class ColorsManager
         Telretor.Node element = MarkerManager.Instance.marker.drawElementRenderer;
 
         fill.StopTween("fillRenderer");
-        fill.StopTween("markerCap");
-        fill.StopTween("drawElement");
+        cap.StopTween("markerCap");
+        element.StopTween("drawElement");
 
         TrailRenderer trail = MarkerManager.Instance.trail;
         Color currentMarkerColor = GetInkColor(ItemsManager.RandomMarker);

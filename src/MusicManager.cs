@@ -33,8 +33,8 @@ public static class MusicManager
     private static List<ThemeInfo> themes;
 
     /// <summary>
-    /// Muting only drops volumes; sources keep playing, so turning music back on resumes the
-    /// current theme at its configured volume.
+    /// Muting drops volumes and ends any fade; sources keep playing, so turning music back on
+    /// resumes the current theme at its configured volume.
     /// </summary>
     public static void OnMusicSetActive(bool isActive)
     {
@@ -48,6 +48,19 @@ public static class MusicManager
                 nextThemeInfo.node.source.volume = 0f;
 
             currentThemeInfo.node.source.volume = 0f;
+
+            // A running fade is stopped and its swap done at once, so no tween raises a volume
+            // after muting.
+            if (isThemeChanging)
+            {
+                DOTween.Kill("fade-in");
+                DOTween.Kill("fade-out");
+                DOTween.Kill("music.timer");
+
+                isThemeChanging = false;
+                currentThemeInfo = nextThemeInfo;
+                nextThemeInfo = null;
+            }
         }
     }
     /// <summary>
@@ -149,9 +162,10 @@ public static class MusicManager
     // Methods
     private static void ChangeTheme(MusicType type)
     {
-        // With music off nothing fades, so the current theme is left unchanged.
+        // With music off nothing fades; the theme only becomes current, silent until music is on.
         if (Music.state == Music.State.OFF)
         {
+            currentThemeInfo = themes.Single(theme => theme.type == type);
             return;
         }
 
@@ -174,7 +188,7 @@ public static class MusicManager
         {
             DOTween.Kill("fade-in");
             DOTween.Kill("fade-out");
-            DOTween.Kill("timer");
+            DOTween.Kill("music.timer");
 
             // The old outgoing theme is cut straight to silence; the half-faded incoming one takes
             // its place as current.
@@ -192,13 +206,13 @@ public static class MusicManager
         nextThemeInfo = themes.Single(theme => theme.type == type);
 
         // Fade-out and fade-in run in parallel; the curves shape the 0..1 progress, and the
-        // fade-out lerp uses 1 - curve so a curve ending at 1 reaches zero volume.
+        // fade-out lerp uses the curve so a curve ending at 1 reaches zero volume.
         DOTween.Sequence().Append(
         DOTween.To(value =>
         {
             float valueByCurve = SettingsManager.sound.fadeOutCurve.Evaluate(value);
 
-            currentThemeInfo.node.source.volume = Mathf.Lerp(currentThemeStartVolume, 0f, 1 - valueByCurve);
+            currentThemeInfo.node.source.volume = Mathf.Lerp(currentThemeStartVolume, 0f, valueByCurve);
         },
         0f,
         1f,
@@ -226,6 +240,6 @@ public static class MusicManager
             isThemeChanging = false;
             currentThemeInfo = nextThemeInfo;
             nextThemeInfo = null;
-        }).SetId("timer");
+        }).SetId("music.timer");
     }
 }

@@ -37,11 +37,14 @@ public static class ServicesManager
             case Internet.Type.WIFI:
                 EventsManager.OnShowLoading(() =>
                 {
+                    bool timedOut = false;
                     Ad.Fetch(Ad.Type.Interstitial);
                     Ad.Show(Ad.Type.Interstitial, type => 
                     {
                         // Any ad event cancels the timeout; events other than Closed and Error
-                        // leave the loading screen up.
+                        // leave the loading screen up, and events after the timeout are ignored.
+                        if (timedOut)
+                            return;
                         DOTween.Kill("services.promotion");
 
                         switch (type)
@@ -59,6 +62,7 @@ public static class ServicesManager
                     // case it shows up late.
                     DOTween.Sequence().AppendInterval(GetDelayTime()).AppendCallback(() =>
                     {
+                        timedOut = true;
                         EventsManager.OnHideLoading(() =>
                         {
                             action.Invoke(false);
@@ -110,16 +114,20 @@ public static class ServicesManager
                 {
                     EventsManager.OnShowLoading(() =>
                     {
+                        bool timedOut = false;
                         Services.ShowLeaderboards(b =>
                         {
+                            if (timedOut)
+                                return;
                             DOTween.Kill("services.leaderboards");
-                            EventsManager.OnHideLoading(() => action.Invoke(true));
+                            EventsManager.OnHideLoading(() => action.Invoke(b));
                         });
 
-                        // Nothing cancels this timer except the leaderboard callback, so whichever
-                        // fires second may call action again.
+                        // Nothing cancels this timer except the leaderboard callback; a callback
+                        // after it is ignored.
                         DOTween.Sequence().AppendInterval(GetDelayTime()).AppendCallback(() =>
                         {
+                            timedOut = true;
                             EventsManager.OnHideLoading(() => action.Invoke(false));
                         }).SetId("services.leaderboards");
                     });

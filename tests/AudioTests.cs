@@ -28,16 +28,18 @@ public class AudioTests
         Game.Run(1.1f);
         Assert.Equal((0f, Game.Sound.gameTheme.volume), (menu.source.volume, game.source.volume));
 
-        Music.state = Music.State.OFF;
+        // Music off mid-fade stops the fade at once; while off, a state change fades nothing.
         Game.To(State.MENU);
-        Game.Run(2f);
-        Assert.Equal((0f, Game.Sound.gameTheme.volume), (menu.source.volume, game.source.volume));
-        Music.state = Music.State.ON;
-
+        Game.Run(0.25f);
+        Music.state = Music.State.OFF;
         MusicManager.OnMusicSetActive(false);
-        Assert.Equal(0f, game.source.volume);
+        Game.To(State.GAME);
+        Game.Run(2f);
+        Assert.Equal((0f, 0f), (menu.source.volume, game.source.volume));
+
+        Music.state = Music.State.ON;
         MusicManager.OnMusicSetActive(true);
-        Assert.Equal(Game.Sound.gameTheme.volume, game.source.volume);
+        Assert.Equal((0f, Game.Sound.gameTheme.volume), (menu.source.volume, game.source.volume));
     }
 
     [Fact]

@@ -27,7 +27,7 @@ public class ElementsTests
         LevelsManager.currentLevel = 1;
         LinesManager.Clear();
 
-        LinesManager.Build(Path(20f));
+        LinesManager.Build(Path(19f));
         int built = Dashes().Count;
         LinesManager.Build(Path(120f));
         List<LineRenderer> dashes = Dashes();
@@ -43,7 +43,7 @@ public class ElementsTests
             if (i > 0)
             {
                 float previousEnd = dashes[i - 1].GetPosition(dashes[i - 1].positionCount - 1).z;
-                Assert.InRange(start - previousEnd, 0.05f, 0.5f);
+                Assert.InRange(start - previousEnd, 0.15f, 0.5f);
             }
         }
 

@@ -45,7 +45,7 @@ public class ProgressTests
         string log = Game.Logged(() => EventsManager.OnLevelComplete(2, 80));
         Assert.Equal(newest + 1, LevelsManager.lastAvailable);
         Assert.Equal(LevelsManager.LevelState.UNLOCKED, levels[newest].state);
-        Assert.Equal(1, PlayerPrefs.GetInt(levels[newest].index.ToString()));
+        Assert.Equal(1, PlayerPrefs.GetInt("Level" + levels[newest].index));
         Assert.Equal(2, PlayerPrefs.GetInt("Stars" + levels[newest - 1].index));
         Assert.Contains("Services.UpdateLeaderboard 0 " + (newest + 1), log);
 
@@ -62,6 +62,12 @@ public class ProgressTests
         }
         Assert.Equal(1, PlayerPrefs.GetInt("GameCompleted"));
         Assert.All(levels, level => Assert.Equal(LevelsManager.LevelState.UNLOCKED, level.state));
+
+        // The next start plays the last level and still counts the game as completed.
+        LevelsManager.Initialize();
+        EventsManager.LevelComplete -= LevelsManager.OnLevelComplete;
+        Assert.Equal((levels.Count + 1, levels.Count), (LevelsManager.lastAvailable, LevelsManager.currentLevel));
+        Assert.Equal(SettingsManager.application.pointsFrequency + levels[levels.Count - 1].distance, LevelsManager.GetFinishZPoint());
 
         Game.To(State.GAME);
         EventsManager.OnPlayerFinishedLevel(0, 30);

@@ -74,10 +74,12 @@ public class ServicesTests
         ServicesManager.ShowLeaderboards(r => leaderboards = r);
         Assert.False(leaderboards);
 
+        // The signed-out leaderboard service reports false through the callback.
         Internet.status = Internet.Type.WIFI;
+        leaderboards = null;
         ServicesManager.ShowLeaderboards(r => leaderboards = r);
         Game.Run(0.1f);
-        Assert.True(leaderboards);
+        Assert.False(leaderboards);
 
         string log = Game.Logged(() =>
         {

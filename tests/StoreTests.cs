@@ -3,6 +3,7 @@ using Telretor.Application;
 using Telretor.Application.Managers;
 using UnityEngine;
 using Xunit;
+using State = StatesManager.State;
 
 [Collection("Game")]
 public class StoreTests
@@ -12,10 +13,13 @@ public class StoreTests
     {
         var social = ItemsManager.structure.markers.social[0];
         var video = ItemsManager.structure.markers.video[0];
+        var other = ItemsManager.structure.markers.social[1];
         int cost = video.cost;
         ItemsManager.Save(social, ItemsManager.ItemState.AVAILABLE);
         ItemsManager.Save(video, ItemsManager.ItemState.LOCKED, true);
         EventsManager.OnItemSelected(social);
+        // A level with the same index keeps its state apart.
+        LevelsManager.Save(LevelsManager.structure.levels.Single(level => level.index == other.index), LevelsManager.LevelState.UNLOCKED);
 
         ItemsManager.allItems.Clear();
         ItemsManager.unlockItems.Clear();
@@ -26,7 +30,7 @@ public class StoreTests
         Assert.Equal(cost - 1, markers.video[0].cost);
         Assert.Equal(social.index, ItemsManager.current.index);
         Assert.Contains(ItemsManager.unlockItems, item => item.index == social.index);
-        Assert.DoesNotContain(ItemsManager.unlockItems, item => item.index == 0 || item.index == video.index);
+        Assert.DoesNotContain(ItemsManager.unlockItems, item => item.index == 0 || item.index == video.index || item.index == other.index);
     }
 
     [Fact]
@@ -60,6 +64,13 @@ public class StoreTests
         Assert.All(parts.Zip(before), part => Assert.NotEqual(part.Second, part.First.material.color));
         Game.Run(0.6f);
         Assert.NotEqual(first, drop.material.color);
+
+        // A second theme change during a music fade leaves the colour loop running.
+        Game.To(State.REVIVE, State.STORE);
+        Game.Run(1.1f);
+        Color cycled = parts[0].material.color;
+        Game.Run(1.1f);
+        Assert.NotEqual(cycled, parts[0].material.color);
 
         EventsManager.OnPlayerBrokePerfectMode();
         Game.Run(1.1f);

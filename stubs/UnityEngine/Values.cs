@@ -118,6 +118,11 @@ namespace UnityEngine
             return Math.Max(a, b);
         }
 
+        public static int Min(int a, int b)
+        {
+            return Math.Min(a, b);
+        }
+
         public static float Clamp(float value, float min, float max)
         {
             return Math.Min(Math.Max(value, min), max);

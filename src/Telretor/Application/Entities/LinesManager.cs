@@ -16,6 +16,7 @@ namespace Telretor.Application.Entities
         static GameObject lineRendererPrefab;
 
         static LineRenderer previousDashLine;
+        static float previousSpaceEndZ;
 
         public static void Initialize(GameObject lineRendererPrefab)
         {
@@ -52,13 +53,13 @@ namespace Telretor.Application.Entities
         static void BuildLineRenderer(List<Vector3> points)
         {
             int pointIndexStart = 0;
-            // Resumes after the last drawn dash so earlier path segments are not drawn twice.
+            // Resumes after the gap that followed the last drawn dash, so earlier path segments are
+            // not drawn twice and that gap is kept.
             if (previousDashLine != null)
             {
-                Vector3 lastDashPosition = previousDashLine.GetPosition(previousDashLine.positionCount - 1);
                 for (int i = 0; i < points.Count; i++)
                 {
-                    if (points[i].z > lastDashPosition.z)
+                    if (points[i].z > previousSpaceEndZ)
                     {
                         pointIndexStart = i;
                         break;
@@ -132,6 +133,7 @@ namespace Telretor.Application.Entities
 
                 // The loop's i++ then starts the next dash one point after the gap end.
                 i = spaceEnd;
+                previousSpaceEndZ = points[spaceEnd].z;
 
                 if (last)
                 {
@@ -162,7 +164,7 @@ namespace Telretor.Application.Entities
 
             // Rotated with TransformZ alignment so the line faces up from the ground plane.
             newLine.transform.eulerAngles = new Vector3(90, 0, 0);
-            // Remembered so the next Build call resumes after this dash's last point.
+            // Remembered so the next Build call resumes after this dash's gap.
             previousDashLine = newLine;
             line.lastPointPositionZ = newLine.GetPosition(newLine.positionCount - 1).z;
 

@@ -71,8 +71,8 @@ namespace Telretor.Application.Managers
 
         public static void Save(DBItem item, ItemState state, bool video = false)
         {
-            // State is stored under the bare item index as the key; the same key space is used by
-            // level states in LevelsManager.
+            // State is stored under the bare item index as the key; level states have their own
+            // "Level" keys in LevelsManager.
             PlayerPrefs.SetInt(item.index.ToString(), (int)state);
             // Each watched video lowers the saved remaining cost by one, e.g. cost 3 is stored as
             // 2.

@@ -56,8 +56,9 @@ namespace Telretor.Application.Managers
                 l.stars = PlayerPrefs.GetInt("Stars" + l.index, 0);
             }
 
-            // currentLevel is 1-based; every lookup uses currentLevel - 1.
-            currentLevel = lastAvailable;
+            // currentLevel is 1-based; every lookup uses currentLevel - 1. A completed game leaves
+            // lastAvailable one past the last level, so it starts on the last one.
+            currentLevel = Mathf.Min(lastAvailable, structure.levels.Count);
         }
 
         static void OnReset()
@@ -100,7 +101,7 @@ namespace Telretor.Application.Managers
 
         public static void Save(DBLevel item, LevelState state)
         {
-            PlayerPrefs.SetInt(item.index.ToString(), (int)state);
+            PlayerPrefs.SetInt("Level" + item.index, (int)state);
         }
 
         public static void Load()
@@ -109,7 +110,7 @@ namespace Telretor.Application.Managers
             // PlayerPrefs.
             for (int i = 1; i < structure.levels.Count; i++)
             {
-                structure.levels[i].state = (LevelState)PlayerPrefs.GetInt(structure.levels[i].index.ToString());
+                structure.levels[i].state = (LevelState)PlayerPrefs.GetInt("Level" + structure.levels[i].index);
             }
 
             // A completed game adds one to the count, so the extra level from the final unlock is
