@@ -63,7 +63,7 @@ public static class ColorsManager
     /// </summary>
     private static void SmoothLerpToColor()
     {
-        float target = 1f; //time
+        float duration = 1f;
 
         currentColor = Random.ColorHSV();
 
@@ -71,16 +71,16 @@ public static class ColorsManager
         Telretor.Node cap = MarkerManager.Instance.marker.capRenderer;
         Telretor.Node element = MarkerManager.Instance.marker.drawElementRenderer;
 
-        fill.Sequence(Telretor.Tweener_Color.Color(fill, target, currentColor), Telretor.Tweener_Misc.Name(fill, "fillRenderer"));
-        cap.Sequence(Telretor.Tweener_Color.Color(cap, target, currentColor), Telretor.Tweener_Misc.Name(cap, "markerCap"));
-        element.Sequence(Telretor.Tweener_Color.Color(element, target, currentColor), Telretor.Tweener_Misc.Name(element, "drawElement"));
+        fill.Sequence(Telretor.Tweener_Color.Color(fill, duration, currentColor), Telretor.Tweener_Misc.Name(fill, "fillRenderer"));
+        cap.Sequence(Telretor.Tweener_Color.Color(cap, duration, currentColor), Telretor.Tweener_Misc.Name(cap, "markerCap"));
+        element.Sequence(Telretor.Tweener_Color.Color(element, duration, currentColor), Telretor.Tweener_Misc.Name(element, "drawElement"));
 
         foreach (var d in PoolsManager.GetPoolElements<Drop>())
         {
             d.inkNode.GetComponent<Vertex>().SetColor(currentColor);
         }
 
-        var sequence = DOTween.Sequence().AppendInterval(target).AppendCallback(() => { SmoothLerpToColor(); }).SetId("timer");
+        var sequence = DOTween.Sequence().AppendInterval(duration).AppendCallback(() => { SmoothLerpToColor(); }).SetId("timer");
     }
 
     private static void OnPlayerBrokePerfectMode()
@@ -88,7 +88,7 @@ public static class ColorsManager
         if (!inPerfectMode) return;
         inPerfectMode = false;
 
-        float target = 1f; //time
+        float duration = 1f;
 
         // The timer is killed first so no pending callback picks a new colour after the reset.
         DOTween.Kill("timer");
@@ -108,9 +108,9 @@ public static class ColorsManager
         MarkerManager.Instance.trail.endColor = currentMarkerColor;
         trail.startColor = currentMarkerColor;
 
-        fill.Sequence(Telretor.Tweener_Color.Color(fill, target, currentColor), Telretor.Tweener_Misc.Name(fill, "fillRenderer"));
-        cap.Sequence(Telretor.Tweener_Color.Color(cap, target, currentColor), Telretor.Tweener_Misc.Name(cap, "markerCap"));
-        element.Sequence(Telretor.Tweener_Color.Color(element, target, currentColor), Telretor.Tweener_Misc.Name(element, "drawElement"));
+        fill.Sequence(Telretor.Tweener_Color.Color(fill, duration, currentColor), Telretor.Tweener_Misc.Name(fill, "fillRenderer"));
+        cap.Sequence(Telretor.Tweener_Color.Color(cap, duration, currentColor), Telretor.Tweener_Misc.Name(cap, "markerCap"));
+        element.Sequence(Telretor.Tweener_Color.Color(element, duration, currentColor), Telretor.Tweener_Misc.Name(element, "drawElement"));
 
         foreach (var d in PoolsManager.GetPoolElements<Drop>())
         {            

@@ -99,7 +99,7 @@ namespace Telretor
                     Ad.Hide(Ad.Type.BANNER);
                 }
 
-                private static void OnReward(int action)
+                private static void OnReward(int reward)
                 {
                     Ad.Hide(Ad.Type.BANNER);
                 }

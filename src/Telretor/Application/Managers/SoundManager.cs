@@ -70,8 +70,8 @@ namespace Telretor.Application.Managers
         private static void OnPerfectModeNodePulsation(Line line)
         {
             var distanceZ = Mathf.Abs(MarkerManager.Instance.marker.transform.position.z - line.lastPointPositionZ);
-            float position = 20f;
-            var normalizedVolume = (position - Mathf.Clamp(distanceZ, 0, position)) / position;
+            float maxDistance = 20f;
+            var normalizedVolume = (maxDistance - Mathf.Clamp(distanceZ, 0, maxDistance)) / maxDistance;
 
             Play(soundSettings.levelItemSpawn, 1 - normalizedVolume, normalizedVolume);
         }
