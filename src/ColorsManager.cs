@@ -80,7 +80,7 @@ public static class ColorsManager
             d.inkNode.GetComponent<Vertex>().SetColor(currentColor);
         }
 
-        var sequence = DOTween.Sequence().AppendInterval(duration).AppendCallback(() => { SmoothLerpToColor(); }).SetId("timer");
+        DOTween.Sequence().AppendInterval(duration).AppendCallback(() => { SmoothLerpToColor(); }).SetId("timer");
     }
 
     private static void OnPlayerBrokePerfectMode()
@@ -103,10 +103,9 @@ public static class ColorsManager
         element.StopTween("drawElement");
 
         TrailRenderer trail = MarkerManager.Instance.trail;
-        Color currentMarkerColor = GetInkColor(ItemsManager.RandomMarker);
 
-        MarkerManager.Instance.trail.endColor = currentMarkerColor;
-        trail.startColor = currentMarkerColor;
+        trail.endColor = currentColor;
+        trail.startColor = currentColor;
 
         fill.Sequence(Telretor.Tweener_Color.Color(fill, duration, currentColor), Telretor.Tweener_Misc.Name(fill, "fillRenderer"));
         cap.Sequence(Telretor.Tweener_Color.Color(cap, duration, currentColor), Telretor.Tweener_Misc.Name(cap, "markerCap"));

@@ -91,7 +91,7 @@ namespace Telretor.Application.Managers
                 return 0;
 
             // Not clamped, so this can exceed 1 if progress passes the distance.
-            return currentLevelProgress / (float)structure.levels[currentLevel - 1].distance;
+            return currentLevelProgress / structure.levels[currentLevel - 1].distance;
         }
 
         public static int GetLevelDashLinePercentsProgress()
