@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Telretor.Application.Entities
 {
     /// <summary>
-    /// Kรถprรผ bilgisi 
+    /// Bridge information.
     /// </summary>
     public struct BridgePoint
     {
